@@ -1,0 +1,8 @@
+using System;
+
+namespace BRITEVEX.AdminPasarelas.DTOs
+{
+    public class AttrKushki : Attribute
+    {
+    }
+}
