@@ -1,4 +1,3 @@
-using BRITEVEX.AdminPasarelas.Extensions;
 using BRITEVEX.AdminPasarelas.Helpers;
 using BRITEVEX.AdminPasarelas.Services;
 using System;

@@ -11,6 +11,7 @@ using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using System.Threading;
 using System.Web;
+using PSEHostingField = BRITEVEX.AdminPasarelas.PSEHostingService.PSEHostingField;
 
 namespace BRITEVEX.AdminPasarelas.Proveedores
 {
