@@ -40,7 +40,8 @@ namespace BRITEVEX.AdminPasarelas.Proveedores
                     while (continuar && cont < maxTries)
                     {
                         GetTransaction gt = new GetTransaction(idRecaudo);
-                        getTransactionInformationHostingResponse resp =  new getTransactionInformationHostingResponse();
+                        PSEHostingWS service = new PSEHostingWS() { Url = ConfigurationManager.AppSettings["urlAchService"] };
+                        getTransactionInformationHostingResponse resp =  new getTransactionInformationHostingResponse() { getTransactionInformationHostingResult = new getTransactionInformationHostingResult(service.getTransactionInformationHosting(int.Parse(gt.gth.ticketOfficeID), gt.gth.password, gt.gth.paymentID)) };
                         getTransactionInformationHostingResult transactionInformation = resp.getTransactionInformationHostingResult;
 
                         TransactionResult tres = new TransactionResult(transactionInformation);
