@@ -80,6 +80,7 @@ namespace BRITEVEX.AdminPasarelas.Proveedores
             modelResponse.message = string.IsNullOrEmpty(responseInformation.ErrorMessage) ? (status == 7 ? "La Transacción se encuentra en Proceso, esta será confirmada a su correo electronico" : (status == 6 ? "Rechazada" : "Aprobada")) : responseInformation.ErrorMessage;
 
             obj.InsertTransactionResult(modelResponse);
+            obj.UpdateTransaction(model);
 
             if (model.cod_estado == 7)
             {
@@ -90,7 +91,6 @@ namespace BRITEVEX.AdminPasarelas.Proveedores
                 thread.Start();
             }
 
-            obj.UpdateTransaction(model);
             Dictionary<string, object> paymentObject = new Dictionary<string, object>();
 
             PaymentResponse resp = new PaymentResponse(model.id_recaudo);
