@@ -19,18 +19,11 @@ namespace BRITEVEX.AdminPasarelas.Tests
             new WebClient().DownloadString(solicitud.EndPoint + "&State=" + estado + "&BankCode=1007&BankName=BANCOLOMBIA");
         }
 
-        private static PaymentDataModel PagoProcesado(out PaymentRequest solicitud, string urlRespuesta = "http://127.0.0.1:9/comercio")
-        {
-            PaymentDataModel pago = Comun.NuevoPago(TypePaymentMethod.PSE, PaymentMethod.ACH, urlRespuesta);
-            Comun.Procesar(pago, out solicitud);
-            return pago;
-        }
-
         [Fact]
         public void PaymentProcess_crea_la_transaccion_en_PSE_y_devuelve_la_pagina_de_bancos()
         {
-            PaymentRequest solicitud;
-            PaymentDataModel pago = PagoProcesado(out solicitud);
+            PaymentDataModel pago = Comun.NuevoPago(TypePaymentMethod.PSE, PaymentMethod.ACH);
+            PaymentRequest solicitud = Comun.Procesar(pago);
 
             Assert.StartsWith(ConfigurationManager.AppSettings["urlAchBankList"], solicitud.EndPoint);
             Assert.True(solicitud.EndPoint.Length > ConfigurationManager.AppSettings["urlAchBankList"].Length);
@@ -45,8 +38,7 @@ namespace BRITEVEX.AdminPasarelas.Tests
         {
             PaymentDataModel pago = Comun.NuevoPago(TypePaymentMethod.PSE, PaymentMethod.ACH);
             pago.BuyerEmail = null;
-            PaymentRequest solicitud;
-            Comun.Procesar(pago, out solicitud);
+            PaymentRequest solicitud = Comun.Procesar(pago);
 
             Assert.Equal("El correo electronico del comprador es obligatorio", solicitud.EndPoint);
         }
@@ -56,8 +48,8 @@ namespace BRITEVEX.AdminPasarelas.Tests
         [InlineData("FAILED", 6, "Rechazada")]
         public void PaymentProcessResponse_fija_el_estado_segun_PSE(string estadoBanco, int estado, string mensaje)
         {
-            PaymentRequest solicitud;
-            PaymentDataModel pago = PagoProcesado(out solicitud);
+            PaymentDataModel pago = Comun.NuevoPago(TypePaymentMethod.PSE, PaymentMethod.ACH);
+            PaymentRequest solicitud = Comun.Procesar(pago);
             PagarEnBanco(solicitud, estadoBanco);
 
             PaymentProcessResponse respuesta = Helper.CreateInstance(pago.IdRecaudo).PaymentProcessResponse(pago.IdRecaudo);
@@ -74,8 +66,8 @@ namespace BRITEVEX.AdminPasarelas.Tests
         {
             using (Comercio comercio = new Comercio())
             {
-                PaymentRequest solicitud;
-                PaymentDataModel pago = PagoProcesado(out solicitud, comercio.Url);
+                PaymentDataModel pago = Comun.NuevoPago(TypePaymentMethod.PSE, PaymentMethod.ACH, comercio.Url);
+                PaymentRequest solicitud = Comun.Procesar(pago);
 
                 PaymentProcessResponse respuesta = Helper.CreateInstance(pago.IdRecaudo).PaymentProcessResponse(pago.IdRecaudo);
                 Assert.Equal(7, respuesta.paymentConfirmResponse.transactionState);
@@ -95,8 +87,8 @@ namespace BRITEVEX.AdminPasarelas.Tests
         [Fact]
         public void La_consulta_a_PSE_se_rinde_tras_maxTries()
         {
-            PaymentRequest solicitud;
-            PaymentDataModel pago = PagoProcesado(out solicitud);
+            PaymentDataModel pago = Comun.NuevoPago(TypePaymentMethod.PSE, PaymentMethod.ACH);
+            Comun.Procesar(pago);
 
             Helper.CreateInstance(pago.IdRecaudo).PaymentProcessResponse(pago.IdRecaudo);
 
@@ -112,8 +104,8 @@ namespace BRITEVEX.AdminPasarelas.Tests
         [Fact]
         public void GetResultProcess_arma_el_voucher_de_PSE()
         {
-            PaymentRequest solicitud;
-            PaymentDataModel pago = PagoProcesado(out solicitud);
+            PaymentDataModel pago = Comun.NuevoPago(TypePaymentMethod.PSE, PaymentMethod.ACH);
+            PaymentRequest solicitud = Comun.Procesar(pago);
             PagarEnBanco(solicitud, "OK");
             IPaymentGateway pasarela = Helper.CreateInstance(pago.IdRecaudo);
             pasarela.PaymentProcessResponse(pago.IdRecaudo);
@@ -131,8 +123,8 @@ namespace BRITEVEX.AdminPasarelas.Tests
         [InlineData(true)]
         public void PaymentProcessConfirm_guarda_o_actualiza_el_resultado(bool conResultadoPrevio)
         {
-            PaymentRequest solicitud;
-            PaymentDataModel pago = PagoProcesado(out solicitud);
+            PaymentDataModel pago = Comun.NuevoPago(TypePaymentMethod.PSE, PaymentMethod.ACH);
+            PaymentRequest solicitud = Comun.Procesar(pago);
             if (conResultadoPrevio)
             {
                 PagarEnBanco(solicitud, "FAILED");
@@ -153,8 +145,8 @@ namespace BRITEVEX.AdminPasarelas.Tests
         {
             using (Comercio comercio = new Comercio())
             {
-                PaymentRequest solicitud;
-                PaymentDataModel pago = PagoProcesado(out solicitud, comercio.Url);
+                PaymentDataModel pago = Comun.NuevoPago(TypePaymentMethod.PSE, PaymentMethod.ACH, comercio.Url);
+                PaymentRequest solicitud = Comun.Procesar(pago);
                 PagarEnBanco(solicitud, "FAILED");
                 Helper.CreateInstance(pago.IdRecaudo).PaymentProcessResponse(pago.IdRecaudo);
 

@@ -59,11 +59,9 @@ namespace BRITEVEX.AdminPasarelas.Tests
             };
         }
 
-        public static IPaymentGateway Procesar(PaymentDataModel pago, out PaymentRequest solicitud)
+        public static PaymentRequest Procesar(PaymentDataModel pago)
         {
-            IPaymentGateway pasarela = Helper.CreateInstance(pago.TypePaymentMethod, pago.PaymentMethod);
-            solicitud = pasarela.PaymentProcess(pago);
-            return pasarela;
+            return Helper.CreateInstance(pago.TypePaymentMethod, pago.PaymentMethod).PaymentProcess(pago);
         }
 
         /// <summary>

@@ -22,18 +22,11 @@ namespace BRITEVEX.AdminPasarelas.Tests
                 + "<amount>119000</amount><iva>19000</iva></KushkiServiceResponse>";
         }
 
-        private static PaymentDataModel PagoProcesado(out PaymentRequest solicitud, string urlRespuesta = "http://127.0.0.1:9/comercio")
-        {
-            PaymentDataModel pago = Comun.NuevoPago(TypePaymentMethod.PSE, PaymentMethod.KUSHKI, urlRespuesta);
-            Comun.Procesar(pago, out solicitud);
-            return pago;
-        }
-
         [Fact]
         public void PaymentProcess_guarda_el_pago_y_devuelve_el_xml_para_Kushki()
         {
-            PaymentRequest solicitud;
-            PaymentDataModel pago = PagoProcesado(out solicitud);
+            PaymentDataModel pago = Comun.NuevoPago(TypePaymentMethod.PSE, PaymentMethod.KUSHKI);
+            PaymentRequest solicitud = Comun.Procesar(pago);
 
             Assert.Equal(ConfigurationManager.AppSettings["KushkiEndPoint"], solicitud.EndPoint);
             XElement data = XElement.Parse(solicitud.XmlData);
@@ -51,8 +44,8 @@ namespace BRITEVEX.AdminPasarelas.Tests
         [InlineData("initializedTransaction", 7, "La Transacción se encuentra en Proceso, esta será confirmada a su correo electronico")]
         public void PaymentProcessResponse_fija_el_estado_segun_Kushki(string estadoKushki, int estado, string mensaje)
         {
-            PaymentRequest solicitud;
-            PaymentDataModel pago = PagoProcesado(out solicitud);
+            PaymentDataModel pago = Comun.NuevoPago(TypePaymentMethod.PSE, PaymentMethod.KUSHKI);
+            Comun.Procesar(pago);
 
             PaymentProcessResponse respuesta = Helper.CreateInstance(pago.IdRecaudo).PaymentProcessResponse(RespuestaKushki(pago.IdRecaudo, estadoKushki));
 
@@ -69,8 +62,8 @@ namespace BRITEVEX.AdminPasarelas.Tests
         [Fact]
         public void GetResultProcess_arma_el_voucher_de_Kushki()
         {
-            PaymentRequest solicitud;
-            PaymentDataModel pago = PagoProcesado(out solicitud);
+            PaymentDataModel pago = Comun.NuevoPago(TypePaymentMethod.PSE, PaymentMethod.KUSHKI);
+            Comun.Procesar(pago);
             IPaymentGateway pasarela = Helper.CreateInstance(pago.IdRecaudo);
             pasarela.PaymentProcessResponse(RespuestaKushki(pago.IdRecaudo, "approvedTransaction"));
 
@@ -88,8 +81,8 @@ namespace BRITEVEX.AdminPasarelas.Tests
         {
             using (Comercio comercio = new Comercio())
             {
-                PaymentRequest solicitud;
-                PaymentDataModel pago = PagoProcesado(out solicitud, comercio.Url);
+                PaymentDataModel pago = Comun.NuevoPago(TypePaymentMethod.PSE, PaymentMethod.KUSHKI, comercio.Url);
+                Comun.Procesar(pago);
                 Helper.CreateInstance(pago.IdRecaudo).PaymentProcessResponse(RespuestaKushki(pago.IdRecaudo, "initializedTransaction"));
 
                 ((KushkiPayment)Helper.CreateInstance(pago.IdRecaudo)).GetPaymentProcessConfirm(RespuestaKushki(pago.IdRecaudo, "approvedTransaction"));
@@ -110,8 +103,8 @@ namespace BRITEVEX.AdminPasarelas.Tests
         {
             using (Comercio comercio = new Comercio(HttpStatusCode.InternalServerError))
             {
-                PaymentRequest solicitud;
-                PaymentDataModel pago = PagoProcesado(out solicitud, comercio.Url);
+                PaymentDataModel pago = Comun.NuevoPago(TypePaymentMethod.PSE, PaymentMethod.KUSHKI, comercio.Url);
+                Comun.Procesar(pago);
                 Helper.CreateInstance(pago.IdRecaudo).PaymentProcessResponse(RespuestaKushki(pago.IdRecaudo, "initializedTransaction"));
 
                 ((KushkiPayment)Helper.CreateInstance(pago.IdRecaudo)).GetPaymentProcessConfirm(RespuestaKushki(pago.IdRecaudo, "declinedTransaction"));

@@ -17,18 +17,11 @@ namespace BRITEVEX.AdminPasarelas.Tests
                 + "<lastCard>4242</lastCard><fecha>2026-12-11 10:30:00</fecha></data>";
         }
 
-        private static PaymentDataModel PagoProcesado(out PaymentRequest solicitud)
-        {
-            PaymentDataModel pago = Comun.NuevoPago(TypePaymentMethod.CREDIT_CARD, PaymentMethod.PAGO);
-            Comun.Procesar(pago, out solicitud);
-            return pago;
-        }
-
         [Fact]
         public void PaymentProcess_guarda_el_pago_y_devuelve_el_xml_para_PaGo()
         {
-            PaymentRequest solicitud;
-            PaymentDataModel pago = PagoProcesado(out solicitud);
+            PaymentDataModel pago = Comun.NuevoPago(TypePaymentMethod.CREDIT_CARD, PaymentMethod.PAGO);
+            PaymentRequest solicitud = Comun.Procesar(pago);
 
             Assert.Equal(ConfigurationManager.AppSettings["PaGoEndPoint"], solicitud.EndPoint);
             XElement data = XElement.Parse(solicitud.XmlData);
@@ -53,8 +46,8 @@ namespace BRITEVEX.AdminPasarelas.Tests
         [InlineData("", 6)]
         public void PaymentProcessResponse_aprueba_solo_el_codigo_00(string codRespuesta, int estado)
         {
-            PaymentRequest solicitud;
-            PaymentDataModel pago = PagoProcesado(out solicitud);
+            PaymentDataModel pago = Comun.NuevoPago(TypePaymentMethod.CREDIT_CARD, PaymentMethod.PAGO);
+            Comun.Procesar(pago);
 
             PaymentProcessResponse respuesta = Helper.CreateInstance(pago.IdRecaudo).PaymentProcessResponse(RespuestaPago(pago.IdRecaudo, codRespuesta));
 
@@ -69,8 +62,8 @@ namespace BRITEVEX.AdminPasarelas.Tests
         [Fact]
         public void GetResultProcess_arma_el_voucher_de_Credibanco()
         {
-            PaymentRequest solicitud;
-            PaymentDataModel pago = PagoProcesado(out solicitud);
+            PaymentDataModel pago = Comun.NuevoPago(TypePaymentMethod.CREDIT_CARD, PaymentMethod.PAGO);
+            Comun.Procesar(pago);
             IPaymentGateway pasarela = Helper.CreateInstance(pago.IdRecaudo);
             pasarela.PaymentProcessResponse(RespuestaPago(pago.IdRecaudo, "00"));
 
