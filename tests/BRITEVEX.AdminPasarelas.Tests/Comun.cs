@@ -29,14 +29,9 @@ namespace BRITEVEX.AdminPasarelas.Tests
             return true;
         });
 
-        public static void Iniciar()
-        {
-            bool iniciado = registro.Value;
-        }
-
         public static PaymentDataModel NuevoPago(TypePaymentMethod tipo, PaymentMethod pasarela, string urlRespuesta = "http://127.0.0.1:9/comercio")
         {
-            Iniciar();
+            bool iniciado = registro.Value;
             return new PaymentDataModel
             {
                 UrlResponse = urlRespuesta,
@@ -81,11 +76,6 @@ namespace BRITEVEX.AdminPasarelas.Tests
                 }
             }
             return null;
-        }
-
-        public static TransactionStatus Estado(string idRecaudo)
-        {
-            return Helper.GetService().GetTransactionStatus(idRecaudo);
         }
     }
 
