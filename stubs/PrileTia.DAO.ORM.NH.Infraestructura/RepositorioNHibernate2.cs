@@ -16,7 +16,6 @@ namespace PrileTia.DAO.ORM.NH.Infraestructura.Repositorios.Base
     {
         T Obtener(object id);
         IQueryable<T> Listar();
-        void Insertar(T entidad);
     }
 
     public class RepositorioEntity<T> : IRepositorioEntity<T> where T : class
@@ -37,17 +36,6 @@ namespace PrileTia.DAO.ORM.NH.Infraestructura.Repositorios.Base
         {
             return repositorio.Session.Query<T>();
         }
-
-        /// <summary>
-        /// inserta sin pasar por el IdentityMap de la sesion: el registro queda en la base de datos al retornar
-        /// </summary>
-        public void Insertar(T entidad)
-        {
-            using (IStatelessSession session = repositorio.Factory.OpenStatelessSession())
-            {
-                session.Insert(entidad);
-            }
-        }
     }
 
     public abstract class RepositorioNHibernate2 : IDisposable
@@ -59,7 +47,7 @@ namespace PrileTia.DAO.ORM.NH.Infraestructura.Repositorios.Base
 
         protected RepositorioNHibernate2()
         {
-            //cada propiedad IRepositorioEntity<T> de la subclase queda lista para consultar e insertar T
+            //cada propiedad IRepositorioEntity<T> de la subclase queda lista para consultar T
             foreach (PropertyInfo propiedad in GetType().GetProperties())
             {
                 Type tipo = propiedad.PropertyType;

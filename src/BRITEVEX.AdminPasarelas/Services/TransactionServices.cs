@@ -29,32 +29,32 @@ namespace BRITEVEX.AdminPasarelas.Services
 
         public void InsertTransactionRequest(TransactionRequest data)
         {
-            repositorio.TransactionRequest.Insertar(data);
+            repositorio.GrabarRegistroStateLess(data);
         }
 
         public void InsertTransactionStatus(TransactionStatus data)
         {
-            repositorio.TransactionsStatus.Insertar(data);
+            repositorio.GrabarRegistroStateLess(data);
         }
 
         public void InsertTransactionRequestDetails(TransactionRequestDetails data)
         {
-            repositorio.TransactionRequestDetails.Insertar(data);
+            repositorio.GrabarRegistroStateLess(data);
         }
 
         public void InsertTransactionRequestReferences(TransactionRequestReferences data)
         {
-            repositorio.TransactionRequestReferences.Insertar(data);
+            repositorio.GrabarRegistroStateLess(data);
         }
 
         public void InsertTransactionResult(TransactionResult data)
         {
-            repositorio.TransactionResults.Insertar(data);
+            repositorio.GrabarRegistroStateLess(data);
         }
 
         public void InsertThreadControl(ThreadControl data)
         {
-            repositorio.ThreadControl.Insertar(data);
+            repositorio.GrabarRegistroStateLess(data);
         }
 
         public void UpdateTransaction(string idRecaudo, int codEstado, string xmlRequest, string txtResponse, string txtConfirmation)
