@@ -3,6 +3,7 @@ using BRITEVEX.AdminPasarelas.Model;
 using BRITEVEX.AdminPasarelas.Model.PagoDataResponse;
 using BRITEVEX.AdminPasarelas.Services;
 using System;
+using System.Net;
 using System.Xml;
 using System.Xml.Serialization;
 
@@ -139,12 +140,12 @@ namespace BRITEVEX.AdminPasarelas.Proveedores
             //Descripcion
             mainHtml.Append("<div class=\"row\">")
                         .Append("<div class=\"titlesVoucher\">Descripción</div>")
-                        .Append("<div class=\"dataVoucher\">" + respuesta.paymentData.Description + "</div>")
+                        .Append("<div class=\"dataVoucher\">" + WebUtility.HtmlEncode(respuesta.paymentData.Description) + "</div>")
                     .Append("</div>");
             //Respuesta
             mainHtml.Append("<div class=\"row\">")
                         .Append("<div class=\"titlesVoucher\">Respuesta</div>")
-                        .Append("<div class=\"dataVoucher\">" + respuesta.paymentResult.cod_respuesta + " - " + respuesta.paymentResult.message + "</div>")
+                        .Append("<div class=\"dataVoucher\">" + respuesta.paymentResult.cod_respuesta + " - " + WebUtility.HtmlEncode(respuesta.paymentResult.message) + "</div>")
                     .Append("</div>");
             mainHtml.Append("<div class=\"row\">")
                         .Append("<div class=\"titlesVoucher\">Numero de Autorización</div>")

@@ -105,6 +105,7 @@ namespace BRITEVEX.AdminPasarelas.Tests
         public void GetResultProcess_arma_el_voucher_de_PSE()
         {
             PaymentDataModel pago = Comun.NuevoPago(TypePaymentMethod.PSE, PaymentMethod.ACH);
+            pago.Description = "Poliza <hogar> & auto";
             PaymentRequest solicitud = Comun.Procesar(pago);
             PagarEnBanco(solicitud, "OK");
             IPaymentGateway pasarela = Helper.CreateInstance(pago.IdRecaudo);
@@ -113,6 +114,7 @@ namespace BRITEVEX.AdminPasarelas.Tests
             string voucher = pasarela.GetResultProcess(pago.IdRecaudo);
 
             Assert.Contains("PAGO EN ACH-PSE", voucher);
+            Assert.Contains("<div class=\"dataVoucher\">Poliza &lt;hogar&gt; &amp; auto</div>", voucher);
             Assert.Contains("<div class=\"dataVoucher\">" + ConfigurationManager.AppSettings["ServiceCode"] + "</div>", voucher);
             Assert.Contains("OK - Aprobada", voucher);
             Assert.Contains("1007 - BANCOLOMBIA", voucher);

@@ -63,6 +63,7 @@ namespace BRITEVEX.AdminPasarelas.Tests
         public void GetResultProcess_arma_el_voucher_de_Kushki()
         {
             PaymentDataModel pago = Comun.NuevoPago(TypePaymentMethod.PSE, PaymentMethod.KUSHKI);
+            pago.Description = "Poliza <hogar> & auto";
             Comun.Procesar(pago);
             IPaymentGateway pasarela = Helper.CreateInstance(pago.IdRecaudo);
             pasarela.PaymentProcessResponse(RespuestaKushki(pago.IdRecaudo, "approvedTransaction"));
@@ -70,6 +71,7 @@ namespace BRITEVEX.AdminPasarelas.Tests
             string voucher = pasarela.GetResultProcess(pago.IdRecaudo);
 
             Assert.Contains("PAGO EN KUSHKI-PSE", voucher);
+            Assert.Contains("<div class=\"dataVoucher\">Poliza &lt;hogar&gt; &amp; auto</div>", voucher);
             Assert.Contains(ConfigurationManager.AppSettings["KushkiPublicMerchantId"], voucher);
             Assert.Contains("<div class=\"dataVoucher\">Aprobada</div>", voucher);
             Assert.Contains("<div class=\"dataVoucher\">112233445</div>", voucher);

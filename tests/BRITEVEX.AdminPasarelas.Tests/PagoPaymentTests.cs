@@ -63,6 +63,7 @@ namespace BRITEVEX.AdminPasarelas.Tests
         public void GetResultProcess_arma_el_voucher_de_Credibanco()
         {
             PaymentDataModel pago = Comun.NuevoPago(TypePaymentMethod.CREDIT_CARD, PaymentMethod.PAGO);
+            pago.Description = "Poliza <hogar> & auto";
             Comun.Procesar(pago);
             IPaymentGateway pasarela = Helper.CreateInstance(pago.IdRecaudo);
             pasarela.PaymentProcessResponse(RespuestaPago(pago.IdRecaudo, "00"));
@@ -70,6 +71,7 @@ namespace BRITEVEX.AdminPasarelas.Tests
             string voucher = pasarela.GetResultProcess(pago.IdRecaudo);
 
             Assert.Contains("CREDIBANCO", voucher);
+            Assert.Contains("<div class=\"dataVoucher\">Poliza &lt;hogar&gt; &amp; auto</div>", voucher);
             Assert.Contains("<div class=\"dataVoucher\">" + pago.IdRecaudo + "</div>", voucher);
             Assert.Contains("00 - Transaccion 00", voucher);
             Assert.Contains("************4242", voucher);

@@ -4,6 +4,7 @@ using BRITEVEX.AdminPasarelas.Services;
 using System;
 using System.Configuration;
 using System.IO;
+using System.Net;
 using System.Text;
 using System.Threading;
 using System.Xml;
@@ -194,7 +195,7 @@ namespace BRITEVEX.AdminPasarelas.Proveedores
                         .Append("Descripción")
                         .Append("</div>")
                         .Append("<div class=\"dataVoucher\">")
-                        .Append(paymentResponse.paymentData.Description)
+                        .Append(WebUtility.HtmlEncode(paymentResponse.paymentData.Description))
                         .Append("</div>")
                     .Append("</div>")
                     .Append("<div class=\"row\">")
@@ -202,7 +203,7 @@ namespace BRITEVEX.AdminPasarelas.Proveedores
                         .Append("Respuesta")
                         .Append("</div>")
                         .Append("<div class=\"dataVoucher\">")
-                        .Append(paymentResponse.paymentResult.message)
+                        .Append(WebUtility.HtmlEncode(paymentResponse.paymentResult.message))
                         .Append("</div>")
                     .Append("</div>")
                     .Append("<div class=\"row\">")
@@ -220,7 +221,7 @@ namespace BRITEVEX.AdminPasarelas.Proveedores
                         .Append("<div class=\"dataVoucher\">")
                         .Append(paymentResponse.paymentResult.bank_code)
                         .Append(" - ")
-                        .Append(paymentResponse.paymentResult.bank_name)
+                        .Append(WebUtility.HtmlEncode(paymentResponse.paymentResult.bank_name))
                         .Append("</div>")
                     .Append("</div>")
                     .Append("<div class=\"row\">")
