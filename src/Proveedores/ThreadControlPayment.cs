@@ -151,14 +151,25 @@ namespace BRITEVEX.AdminPasarelas.Proveedores
                         request.ContentType = "application/json; charset=utf-8";
                         var stream = request.GetRequestStream();
                         stream.Write(dataArray, 0, dataArray.Length);
+                        stream.Close();
 
-                        HttpWebResponse webResponse = request.GetResponse() as HttpWebResponse;
+                        HttpWebResponse webResponse;
+                        try
+                        {
+                            webResponse = request.GetResponse() as HttpWebResponse;
+                        }
+                        catch (WebException wex) when (wex.Response != null)
+                        {
+                            //el comercio respondio con un estado de error: se registra y se reintenta
+                            webResponse = wex.Response as HttpWebResponse;
+                        }
 
                         ts.cod_estado_sync_ec = (int)webResponse.StatusCode;
                         ts.fec_estado_sync_ec = DateTime.Now;
                         ts.error_estado_sync_ec = webResponse.StatusDescription;
+                        webResponse.Close();
                         tService.UpdateTransaction(ts);
-                        if (webResponse.StatusCode == HttpStatusCode.OK)
+                        if (ts.cod_estado_sync_ec == (int)HttpStatusCode.OK)
                         {
                             continuar = false;
 

@@ -85,8 +85,9 @@ namespace BRITEVEX.AdminPasarelas.Tests
     public sealed class Comercio : IDisposable
     {
         private readonly HttpListener listener = new HttpListener();
-        private readonly Task<string> confirmacion;
+        private readonly TaskCompletionSource<string> confirmacion = new TaskCompletionSource<string>();
         public string Url { get; }
+        public int Recibidas { get; private set; }
 
         public Comercio(HttpStatusCode codigo = HttpStatusCode.OK)
         {
@@ -97,19 +98,24 @@ namespace BRITEVEX.AdminPasarelas.Tests
             Url = "http://127.0.0.1:" + puerto + "/comercio/";
             listener.Prefixes.Add(Url);
             listener.Start();
-            confirmacion = Task.Run(() =>
+            //responde cada envio con el codigo dado; guarda el primero
+            Task.Run(() =>
             {
-                HttpListenerContext contexto = listener.GetContext();
-                string cuerpo = new StreamReader(contexto.Request.InputStream).ReadToEnd();
-                contexto.Response.StatusCode = (int)codigo;
-                contexto.Response.Close();
-                return cuerpo;
+                while (listener.IsListening)
+                {
+                    HttpListenerContext contexto = listener.GetContext();
+                    string cuerpo = new StreamReader(contexto.Request.InputStream).ReadToEnd();
+                    contexto.Response.StatusCode = (int)codigo;
+                    contexto.Response.Close();
+                    Recibidas++;
+                    confirmacion.TrySetResult(cuerpo);
+                }
             });
         }
 
         public string EsperarConfirmacion(int segundos = 30)
         {
-            return confirmacion.Wait(TimeSpan.FromSeconds(segundos)) ? confirmacion.Result : null;
+            return confirmacion.Task.Wait(TimeSpan.FromSeconds(segundos)) ? confirmacion.Task.Result : null;
         }
 
         public void Dispose()

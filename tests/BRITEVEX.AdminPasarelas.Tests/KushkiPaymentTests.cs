@@ -101,7 +101,7 @@ namespace BRITEVEX.AdminPasarelas.Tests
         }
 
         [Fact]
-        public void La_confirmacion_rechazada_por_el_comercio_queda_con_error_en_el_control_de_hilos()
+        public void La_confirmacion_rechazada_por_el_comercio_se_reintenta_hasta_maxTries_y_queda_con_error()
         {
             using (Comercio comercio = new Comercio(HttpStatusCode.InternalServerError))
             {
@@ -114,7 +114,9 @@ namespace BRITEVEX.AdminPasarelas.Tests
                 Assert.NotNull(comercio.EsperarConfirmacion());
                 ThreadControl control = Comun.EsperarHilo(pago.IdRecaudo, "SRC");
                 Assert.Equal(1, control.error);
-                Assert.Contains("500", control.error_description);
+                Assert.EndsWith("Se han superado la cantidad de solicitudes parametrizadas", control.error_description);
+                Assert.Equal(int.Parse(ConfigurationManager.AppSettings["maxTries"]), comercio.Recibidas);
+                Assert.Equal(500, Helper.GetService().GetTransactionStatus(pago.IdRecaudo).cod_estado_sync_ec);
             }
         }
 
