@@ -96,6 +96,13 @@ namespace BRITEVEX.AdminPasarelas.Model
                 this.Amount = decimal.Parse(Amount);
             }
 
+            string VATAmount = null;
+
+            if (dic.TryGetValue("VATAmount", out VATAmount))
+            {
+                this.VATAmount = decimal.Parse(VATAmount);
+            }
+
             string BankCode = null;
 
             if (dic.TryGetValue("BankCode", out BankCode))

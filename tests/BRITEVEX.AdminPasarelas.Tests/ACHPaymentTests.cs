@@ -152,12 +152,14 @@ namespace BRITEVEX.AdminPasarelas.Tests
                 PagarEnBanco(solicitud, "FAILED");
                 Helper.CreateInstance(pago.IdRecaudo).PaymentProcessResponse(pago.IdRecaudo);
 
-                ((ACHPayment)Helper.CreateInstance(pago.IdRecaudo)).GetPaymentProcessConfirm(new Dictionary<string, string>
+                Dictionary<string, string> notificacion = new Dictionary<string, string>
                 {
-                    { "ReturnCode", "OK" }, { "State", "OK" }, { "PaymentID", pago.IdRecaudo }, { "Amount", "119000" },
+                    { "ReturnCode", "OK" }, { "State", "OK" }, { "PaymentID", pago.IdRecaudo }, { "Amount", "119000" }, { "VATAmount", "19000" },
                     { "BankCode", "1051" }, { "BankName", "DAVIVIENDA" }, { "TrazabilityCode", "778899" }, { "CycleNumber", "3" },
                     { "SolicitedDate", "2026-12-11 12:00:00" }
-                });
+                };
+                Assert.Equal(19000m, new getTransactionInformationHostingResult(notificacion).VATAmount);
+                ((ACHPayment)Helper.CreateInstance(pago.IdRecaudo)).GetPaymentProcessConfirm(notificacion);
 
                 Assert.Equal(4, Helper.GetService().GetTransactionStatus(pago.IdRecaudo).cod_estado);
                 TransactionResult resultado = Helper.GetService().GetTransactionResult(pago.IdRecaudo);

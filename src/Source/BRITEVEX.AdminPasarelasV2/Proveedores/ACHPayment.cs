@@ -358,7 +358,7 @@ namespace BRITEVEX.AdminPasarelas.Proveedores
             modelResult.cycle_number = consultaInfo.CycleNumber;
 
 
-            if (long.TryParse(consultaInfo.ReturnCode, out codAut))
+            if (long.TryParse(consultaInfo.TrazabilityCode, out codAut))
             {
                 modelResult.cod_aut = codAut;
             }
