@@ -35,9 +35,10 @@ namespace BRITEVEX.AdminPasarelas.Model
             if (payment.ReferenciasPago != null && payment.ReferenciasPago.Count > 3)
             {
                 int cont = 4;
+                int indice = 0;
                 payment.ReferenciasPago.ForEach(rp =>
                 {
-                    if (payment.ReferenciasPago.IndexOf(rp) > 2)
+                    if (indice++ > 2)
                     {
                         PSEHostingField fi = new PSEHostingField();
                         fi.Name = "Referencia de Pago No. " + cont;

@@ -6,6 +6,7 @@ using System.Globalization;
 using System.IO;
 using System.Text;
 using System.Threading;
+using System.Xml;
 using System.Xml.Serialization;
 
 namespace BRITEVEX.AdminPasarelas.Proveedores
@@ -25,7 +26,10 @@ namespace BRITEVEX.AdminPasarelas.Proveedores
             XmlSerializerNamespaces ns = new XmlSerializerNamespaces();
             ns.Add("", "");
             MemoryStream hdrMemStream = new MemoryStream();
-            dataXmlSerializer.Serialize(hdrMemStream, data, ns);
+            //sin declaracion ni sangria
+            XmlWriter hdrWriter = XmlWriter.Create(hdrMemStream, new XmlWriterSettings() { OmitXmlDeclaration = true });
+            dataXmlSerializer.Serialize(hdrWriter, data, ns);
+            hdrWriter.Flush();
             hdrMemStream.Position = 0;
             StreamReader hdrStreamReader = new StreamReader(hdrMemStream, Encoding.UTF8);
             string xml = hdrStreamReader.ReadToEnd();
