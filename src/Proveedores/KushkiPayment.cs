@@ -99,10 +99,10 @@ namespace BRITEVEX.AdminPasarelas.Proveedores
                 message = resp.paymentResult.message,
                 reference_sale = ((resp.paymentData.ReferenciasPago != null) && (resp.paymentData.ReferenciasPago.Count > 0)) ? (resp.paymentData.ReferenciasPago.Count > 1 ? resp.paymentData.ReferenciasPago[1] : (resp.paymentData.ReferenciasPago.Count == 1 ? resp.paymentData.ReferenciasPago[0] : resp.paymentData.PurchaseId)) : resp.paymentData.PurchaseId,
                 reference_pol = resp.paymentData.IdRecaudo,
-                payment_method_name = (int)resp.paymentData.TypePaymentMethod == 0 ? "TC" : "PSE",
+                payment_method_name = resp.paymentData.TypePaymentMethod == TypePaymentMethod.CREDIT_CARD ? "TC" : "PSE",
                 date = resp.paymentResult.date_transaction,
-                pse_bank = (int)resp.paymentData.TypePaymentMethod == 0 ? resp.paymentResult.franchise : resp.paymentResult.bank_name,
-                bank_id = (int)resp.paymentData.TypePaymentMethod == 0 ? ((resp.paymentResult.franchise == "VISA") ? "10" : "28") : resp.paymentResult.bank_code,
+                pse_bank = resp.paymentData.TypePaymentMethod == TypePaymentMethod.CREDIT_CARD ? resp.paymentResult.franchise : resp.paymentResult.bank_name,
+                bank_id = resp.paymentData.TypePaymentMethod == TypePaymentMethod.CREDIT_CARD ? ((resp.paymentResult.franchise == "VISA") ? "10" : "28") : resp.paymentResult.bank_code,
                 fecProc = resp.paymentResult.date_transaction.ToString("dd/MM/yyyy HH:mm:ss"),
                 cod_pse = resp.paymentResult.cod_aut.ToString(),
                 codRespuesta = resp.paymentResult.cod_respuesta
