@@ -91,8 +91,6 @@ namespace BRITEVEX.AdminPasarelas.Proveedores
                 thread.Start();
             }
 
-            Dictionary<string, object> paymentObject = new Dictionary<string, object>();
-
             PaymentResponse resp = new PaymentResponse(model.id_recaudo);
 
             PaymentConfirmResponse paymentConfirmResponse = new PaymentConfirmResponse

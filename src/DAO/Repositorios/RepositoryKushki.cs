@@ -48,7 +48,7 @@ namespace BRITEVEX.AdminPasarelas.DAO.Repositorios
         {
             string esquemaSP = string.IsNullOrWhiteSpace(Configuracion.esquema) ? "" : Configuracion.esquema + ".";
 
-            var rows = this.Session.CreateSQLQuery(
+            this.Session.CreateSQLQuery(
                     string.Format(@"update {0}kushki_datarequest set token = :token, fecha_rec =:fecha_rec where idRecaudo = :idRecaudo ",
                     esquemaSP)
                 ).SetParameters(new { 
@@ -62,7 +62,7 @@ namespace BRITEVEX.AdminPasarelas.DAO.Repositorios
         {
             string esquemaSP = string.IsNullOrWhiteSpace(Configuracion.esquema) ? "" : Configuracion.esquema + ".";
 
-            var rows = this.Session.CreateSQLQuery(
+            this.Session.CreateSQLQuery(
                     string.Format(
                                  @"update {0}kushki_dataresponse set 
                                                     status = :status, codTransaction = :codTransaction, fec_proc = :fec_proc, 

@@ -74,8 +74,7 @@ namespace BRITEVEX.AdminPasarelas.DAO.Repositorios
         public void UpdateTransaccion(TransactionStatus data)
         {
             string schema = string.IsNullOrWhiteSpace(this.Configuracion.esquema) ? "" : this.Configuracion.esquema + ".";
-            int result;
-            result = Session.CreateSQLQuery(string.Format(@"update {0}payments_transaction_status set fec_ult_estado = :fecha , cod_estado = :cod_estado, txt_response = :txt_response,
+            Session.CreateSQLQuery(string.Format(@"update {0}payments_transaction_status set fec_ult_estado = :fecha , cod_estado = :cod_estado, txt_response = :txt_response,
                                                xml_request =:xml_request where id_recaudo = :id_recaudo ", schema))
                            .SetParameters(new { fecha = DateTime.Now, data.cod_estado, data.txt_response, data.id_recaudo, data.xml_request })
                            .ExecuteUpdate();
@@ -87,8 +86,7 @@ namespace BRITEVEX.AdminPasarelas.DAO.Repositorios
         public void UpdateTransactionResult(TransactionResult data)
         {
             string schema = string.IsNullOrWhiteSpace(this.Configuracion.esquema) ? "" : this.Configuracion.esquema + ".";
-            int result;
-            result = Session.CreateSQLQuery(string.Format(@"update {0}payments_transaction_result set 
+            Session.CreateSQLQuery(string.Format(@"update {0}payments_transaction_result set 
                                                     cod_respuesta = :cod_respuesta, message = :message, cod_aut = :cod_aut, franchise = :franchise,
                                                     Quotas = :Quotas, lastCard = :lastCard, date_transaction = :date_transaction, bank_code = :bank_code,
                                                     bank_name = :bank_name, service_code = :service_code, cycle_number = :cycle_number 
@@ -117,8 +115,7 @@ namespace BRITEVEX.AdminPasarelas.DAO.Repositorios
         public void UpdateTransaccionStatus(TransactionStatus data)
         {
             string schema = string.IsNullOrWhiteSpace(this.Configuracion.esquema) ? "" : this.Configuracion.esquema + ".";
-            int result;
-            result = Session.CreateSQLQuery(string.Format(@"update {0}payments_transaction_status set fec_ult_estado = :fecha , cod_estado = :cod_estado, txt_response = :txt_response , 
+            Session.CreateSQLQuery(string.Format(@"update {0}payments_transaction_status set fec_ult_estado = :fecha , cod_estado = :cod_estado, txt_response = :txt_response , 
                                                                                     cod_estado_sync_pp = :cod_estado_sync_pp, fec_estado_sync_pp = :fec_estado_sync_pp,
                                                                                     error_estado_sync_pp = :error_estado_sync_pp, cod_estado_sync_ec = :cod_estado_sync_ec,
                                                                                     fec_estado_sync_ec = :fec_estado_sync_ec, error_estado_sync_ec = :error_estado_sync_ec,
@@ -147,8 +144,7 @@ namespace BRITEVEX.AdminPasarelas.DAO.Repositorios
         public void UpdateResponsePP(TransactionStatus data)
         {
             string schema = string.IsNullOrWhiteSpace(this.Configuracion.esquema) ? "" : this.Configuracion.esquema + ".";
-            int result;
-            result = Session.CreateSQLQuery(string.Format(@"update {0}payments_transaction_status set fec_ult_estado = :fecha , cod_estado = :cod_estado, txt_response = :txt_response,
+            Session.CreateSQLQuery(string.Format(@"update {0}payments_transaction_status set fec_ult_estado = :fecha , cod_estado = :cod_estado, txt_response = :txt_response,
                                                xml_request =:xml_request where id_recaudo = :id_recaudo ", schema))
                            .SetParameters(new { fecha = DateTime.Now, data.cod_estado, data.txt_response, data.id_recaudo, data.xml_request })
                            .ExecuteUpdate();
@@ -160,8 +156,7 @@ namespace BRITEVEX.AdminPasarelas.DAO.Repositorios
         public void UpdateNotificationEc(TransactionStatus data)
         {
             string schema = string.IsNullOrWhiteSpace(this.Configuracion.esquema) ? "" : this.Configuracion.esquema + ".";
-            int result;
-            result = Session.CreateSQLQuery(string.Format(@"update {0}payments_transaction_status set fec_ult_estado = :fecha , cod_estado = :cod_estado, txt_response = :txt_response,
+            Session.CreateSQLQuery(string.Format(@"update {0}payments_transaction_status set fec_ult_estado = :fecha , cod_estado = :cod_estado, txt_response = :txt_response,
                                                xml_request =:xml_request where id_recaudo = :id_recaudo ", schema))
                            .SetParameters(new { fecha = DateTime.Now, data.cod_estado, data.txt_response, data.id_recaudo, data.xml_request })
                            .ExecuteUpdate();
