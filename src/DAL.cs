@@ -19,9 +19,9 @@ namespace BRITEVEX.AdminPasarelas
 
         public TransactionRequestReferences() { }
 
-        public TransactionRequestReferences(string pdm, string id_recaudo) {
+        public TransactionRequestReferences(string reference, string id_recaudo) {
             this.id_recaudo = id_recaudo;
-            this.reference = pdm;
+            this.reference = reference;
         }
     }
 

@@ -49,8 +49,8 @@ namespace BRITEVEX.AdminPasarelas.Proveedores
         {
             //consultar servicio local de pasarelas pagos PSE
             String ticketOfficeId = ConfigurationManager.AppSettings["ticketOfficeID"];
-            String productionPasswordd = ConfigurationManager.AppSettings["password"];
-            PSEHostingTransactionInformationReturn consultaInfo = service.getTransactionInformationHosting(int.Parse(ticketOfficeId), productionPasswordd, id);
+            String productionPassword = ConfigurationManager.AppSettings["password"];
+            PSEHostingTransactionInformationReturn consultaInfo = service.getTransactionInformationHosting(int.Parse(ticketOfficeId), productionPassword, id);
             getTransactionInformationHostingResult responseInformation = new getTransactionInformationHostingResult(consultaInfo);
 
             TransactionServices obj = Helper.GetService();
@@ -246,8 +246,8 @@ namespace BRITEVEX.AdminPasarelas.Proveedores
         {
             //consultar servicio local de pasarelas pagos PSE
             String ticketOfficeId = ConfigurationManager.AppSettings["ticketOfficeID"];
-            String productionPasswordd = ConfigurationManager.AppSettings["password"];
-            PSEHostingTransactionInformationReturn consultaInfo = service.getTransactionInformationHosting(int.Parse(ticketOfficeId), productionPasswordd, transactionId);
+            String productionPassword = ConfigurationManager.AppSettings["password"];
+            PSEHostingTransactionInformationReturn consultaInfo = service.getTransactionInformationHosting(int.Parse(ticketOfficeId), productionPassword, transactionId);
             getTransactionInformationHostingResult responseInformation = new getTransactionInformationHostingResult(consultaInfo);
 
             // actualizamos la transaccion
