@@ -356,11 +356,6 @@ namespace BRITEVEX.AdminPasarelas.Proveedores
             modelResult.cycle_number = consultaInfo.CycleNumber;
 
 
-            if (long.TryParse(consultaInfo.TrazabilityCode, out codAut))
-            {
-                modelResult.cod_aut = codAut;
-            }
-
             obj.UpdateTransaction(model);
             obj.UpdateTransactionResult(modelResult);
 
