@@ -12,6 +12,10 @@ using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 using System.Threading.Tasks;
+using Xunit;
+
+//Mono en arm64 se cayo cargando clases desde varias clases de prueba a la vez: corren una tras otra
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace BRITEVEX.AdminPasarelas.Tests
 {
